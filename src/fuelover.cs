@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FuelOver : MonoBehaviour {
+
+	public Text txtCoins;
+	public Text txtDistance;
+
+	void Start () {
+	}
+
+	void OnEnable () {
+		txtCoins.text = GameManager.Instance.totlaCoins.ToString ();
+		txtDistance.text = GameManager.Instance.totlaDistance.ToString ("##.0") + "m";
+		// The best distance is only overwritten when this run beats it, so a shorter run never
+		// lowers the record.
+		if (PlayerPrefs.GetFloat ("MAX_DISTANCE", 0f) < GameManager.Instance.totlaDistance) {
+			PlayerPrefs.SetFloat ("MAX_DISTANCE", GameManager.Instance.totlaDistance);
+			PlayerPrefs.Save ();
+		}
+		// Run coins are added to the saved total every time this panel is enabled, so enabling it
+		// twice for one run counts the coins twice.
+		PlayerPrefs.SetInt ("coins", PlayerPrefs.GetInt ("coins", 0)+ GameManager.Instance.totlaCoins);
+		PlayerPrefs.Save ();
+		// Time stops here and is set back to 1 only by ReSpawn, Restart or MainMenu.
+		Time.timeScale = 0;
+		AdsManager.ShowAd (AdsManager.AdTypeToShow.ADMOB_INST);
+		AdsManager.ShowAdmobBannerAd ();
+	}
+	void OnDisable () {
+		AdsManager.HideAdmobBanner ();
+	}
+
+	public void WatchVideo() {
+		AdsManager.ShowAdUnityRewardedVideo (HandelSuccess, HandelFailed, HandelSkiped);
+	}
+
+	/// <summary>
+	/// ReSpawn restores the time scale and play state before the panel hides itself.
+	/// </summary>
+	private void HandelSuccess() {
+		GameManager.Instance.ReSpawn ();
+		gameObject.SetActive (false);
+	}
+
+	private void HandelFailed() {
+
+	}
+
+	private void HandelSkiped() {
+
+	}
+}
