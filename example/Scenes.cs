@@ -170,6 +170,8 @@ public static class Scenes
         parallax.layer6 = new[] { Make("Layer6", parallax.gameObject, y: 3).transform };
 
         Make("Ground", tag: "ground").AddComponent<Collider2D>();
+        for (int i = 1; i <= 3; i++)
+            With<coinUpdate>("Coin" + i, 13 + 2 * i, 1).enabled = false;
         With<FuelScript>("FuelCan", 40, 1);
         With<Nitro>("Nitro", 70, 1);
         With<SuspendedStoneScript>("Stone", 120, 4, false);

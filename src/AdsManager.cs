@@ -34,7 +34,7 @@ public class AdsManager
     static string HeyzapPublisherID = "YOUR_HEYZAP_PUBLISHER_ID";           //Publisher ID key for heyzap ADS
     static string appleAPPID = string.Empty;            //Your iOS app id
     static string iosPUBID = string.Empty;         //Your iOS Developer Account developer ID
-    static string androidAPPID = " ";
+    static string androidAPPID = "com.elrolin.tractor.games.toto.race.desert";
     static string androidPUBID = " ";
     public static bool isEnabled = true;               //Enables ads of any kind           
     static bool isInit = false;                         //Prevent double initialisation

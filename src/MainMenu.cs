@@ -94,6 +94,7 @@ public class MainMenu : MonoBehaviour {
                 break;
 
             case "RATE":
+                AdsManager.ShowRate();
                 break;
 
             case "GARAGE":

@@ -22,4 +22,19 @@ public class coinUpdate : MonoBehaviour {
             this.gameObject.SetActive(false);
         }
 }
+
+    /// <summary>
+    /// The player picks the coin up during a run: GameManager counts it, and this script, off
+    /// until then, starts flying it to the counter.
+    /// </summary>
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        if (!GameManager.Instance.isPlaying)
+            return;
+        if (other.tag == "Player" && !enabled)
+        {
+            GameManager.Instance.AddCoins();
+            enabled = true;
+        }
+    }
 }

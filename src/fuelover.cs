@@ -18,9 +18,10 @@ public class FuelOver : MonoBehaviour {
 			PlayerPrefs.SetFloat ("MAX_DISTANCE", GameManager.Instance.totlaDistance);
 			PlayerPrefs.Save ();
 		}
-		// Run coins are added to the saved total every time this panel is enabled, so enabling it
-		// twice for one run counts the coins twice.
-		PlayerPrefs.SetInt ("coins", PlayerPrefs.GetInt ("coins", 0)+ GameManager.Instance.totlaCoins);
+		// Only the run's coins that no game-over panel has banked yet are added to the saved total,
+		// so a run continued through a video and ended again banks each coin once.
+		PlayerPrefs.SetInt ("coins", PlayerPrefs.GetInt ("coins", 0)+ GameManager.Instance.totlaCoins - GameManager.Instance.bankedCoins);
+		GameManager.Instance.bankedCoins = GameManager.Instance.totlaCoins;
 		PlayerPrefs.Save ();
 		// Time stops here and is set back to 1 only by ReSpawn, Restart or MainMenu.
 		Time.timeScale = 0;

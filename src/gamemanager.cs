@@ -24,6 +24,8 @@ public class GameManager : MonoBehaviour {
 	public GameObject LoadingScreen;
 
 	public int totlaCoins;
+	// The part of totlaCoins that a game-over panel has already added to the saved coins.
+	public int bankedCoins;
 	public float totlaDistance;
 
 	private Text label_coins;
@@ -200,6 +202,7 @@ public class GameManager : MonoBehaviour {
 		PlayerCar.GetComponent<CarScript> ().Refuel ();
 		// Update reads this field for distance, so it must point at the new car.
 		this.PlayerCar = PlayerCar;
+		playGUI.SetActive (true);
 		Instance.isPlaying = true;
 		Time.timeScale = 1;
 	}
