@@ -102,6 +102,8 @@ namespace UnityEngine
 
         public static void Frame(float seconds)
         {
+            // What was destroyed between frames (by a command) goes first, as at the end of the frame that took the command.
+            KillDoomed();
             frame++;
             keysUp.Clear();
             keysUp.UnionWith(nextKeys);
@@ -117,8 +119,7 @@ namespace UnityEngine
             }
             foreach (var b in Live()) if (b.on && b.started) Send(b, "Update");
             RunTimers();
-            foreach (var o in doomed.ToArray()) Kill(o);
-            doomed.Clear();
+            KillDoomed();
             if (loading != null)
             {
                 loading.progress = Math.Min(0.9f, loading.progress + 0.3f);
@@ -201,6 +202,12 @@ namespace UnityEngine
         internal static void Destroy(Object o)
         {
             if (!ReferenceEquals(o, null)) doomed.Add(o);
+        }
+
+        static void KillDoomed()
+        {
+            foreach (var o in doomed.ToArray()) Kill(o);
+            doomed.Clear();
         }
 
         static void Kill(Object o)
