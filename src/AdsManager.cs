@@ -71,6 +71,11 @@ public class AdsManager
     /// cleared.
     /// </summary>
     static bool AdmobRewarded = false;
+    /// <summary>
+    /// Set when a rewarded request starts an AdMob load with no other video to show; only then does a
+    /// failed load report to the caller, and not after a shown ad or a background reload.
+    /// </summary>
+    static bool AdmobRewardedAwaited = false;
 
     /// <summary>
     /// True only when the stored value is exactly 1; a missing key reads as 0.
@@ -154,11 +159,14 @@ public class AdsManager
         // ready, nothing shows now.
         if (AdmobRewardedVideo != null && AdmobRewardedVideo.IsLoaded())
         {
+            AdmobRewardedAwaited = false;
             AdmobRewardedVideo.Show();
         }
         else
         {
-            // If this load fails, the failed handler stored above runs from the AdMob callback.
+            // If this load fails while Unity isn't ready, the failed handler stored above runs from
+            // the AdMob callback.
+            AdmobRewardedAwaited = !IsUnityReady(UnityRewardedZoneID);
             RequestAdmobRewarded();
             if (IsUnityReady(UnityRewardedZoneID))
             {
@@ -196,6 +204,7 @@ public class AdsManager
     public static NativeExpressAdView nativeExpressAd;
     private static void RequestAdmobBanner()
     {
+        if (AdmobBannerView != null) { AdmobBannerView.Destroy(); }
         AdmobBannerView = new BannerView(ADMOB_ID_BANNER, AdSize.Banner, BannerPossition);
         AdmobBannerView.OnAdLoaded += HandleAdmobBannerLoaded;
         AdmobBannerView.OnAdFailedToLoad += HandleAdmobBannerLoadFailed;
@@ -206,6 +215,7 @@ public class AdsManager
     }
     private static void RequestAdmobInterstitial()
     {
+        if (AdmobInterstitial != null) { AdmobInterstitial.Destroy(); }
         AdmobInterstitial = new InterstitialAd(ADMOB_ID_INTERSTITIAL);
         AdmobInterstitial.OnAdLoaded += HandleAdmobInterstitialLoaded;
         AdmobInterstitial.OnAdFailedToLoad += HandleAdmobInterstitialFailedToLoad;
@@ -312,6 +322,7 @@ public class AdsManager
 
     public static void RequestNativeExpressAdView()
     {
+        if (nativeExpressAd != null) { nativeExpressAd.Destroy(); }
         // The view is hidden right after its load starts and appears only through ShowNativeAd.
         nativeExpressAd = new NativeExpressAdView(ADMOB_ID_NATIVE, new AdSize(320, 50), AdPosition.Top);
         nativeExpressAd.LoadAd(new AdRequest.Builder().Build());
@@ -356,7 +367,7 @@ public class AdsManager
         {
             MonoBehaviour.print("HandleAdClosed event received");
         }
-        // Each close builds a new banner view with its own handlers and a fresh load.
+        // Each close replaces the banner view with a new one, with its own handlers and a fresh load.
         RequestAdmobBanner();
     }
 
@@ -443,8 +454,9 @@ public class AdsManager
 
     private static void Handle_AdmobRewardedVideo_FailedToLoad(object sender, EventArgs args)
     {
-        // A failed load reports failure to whichever caller last registered callbacks.
-        if (!object.ReferenceEquals(_handleReward_Failed, null))
+        // A failed load that a caller waits on reports failure to the caller that last registered
+        // callbacks.
+        if (AdmobRewardedAwaited && !object.ReferenceEquals(_handleReward_Failed, null))
         {
             _handleReward_Failed();
         }

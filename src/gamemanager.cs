@@ -152,10 +152,10 @@ public class GameManager : MonoBehaviour {
 	/// Adds the coins.
 	/// </summary>
 	IEnumerator AddCoins()  {
-		// WaitForSeconds uses scaled time, so a coin picked up just before a pause or fuel-out is
-		// only counted after time resumes.
-		yield return new WaitForSeconds (1f);
+		// The coin counts at once, so a fuel-out panel that stops time right after still banks it;
+		// the label shows it once the coin has flown to the counter (scaled time).
 		totlaCoins ++ ;
+		yield return new WaitForSeconds (1f);
 		if (label_coins == null) {
 			label_coins = GameObject.FindGameObjectWithTag ("label_coins").GetComponent<Text> ();
 		}

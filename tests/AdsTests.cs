@@ -31,6 +31,9 @@ public class AdsTests
         Assert.Contains("[AdMob] interstitial shown", Play.Do("wait 10.1") + Play.Output(() => AdsManager.ShowAd(Type.ADMOB_INST)));
         Assert.Contains("[AdMob] banner shown", Play.Output(AdsManager.ShowAdmobBannerAd));
         Assert.Contains("[AdMob] banner hidden", Play.Output(AdsManager.HideAdmobBanner));
+        var tapped = AdsManager.AdmobBannerView;
+        tapped.TestTap();
+        Assert.Equal("", Play.Output(tapped.Show));
         AdsManager.RequestNativeExpressAdView();
         Assert.Contains("[AdMob] native ad shown", Play.Output(AdsManager.ShowNativeAd));
         Assert.Contains("[AdMob] native ad hidden", Play.Output(AdsManager.HideNativeAd));
@@ -75,7 +78,7 @@ public class AdsTests
         RewardBasedVideoAd.TestRewarded = false;
         Assert.Equal(new[] { "skipped" }, Rewarded(false));
         AdRequest.TestLoadFails = true;
-        Rewarded(false);
+        Assert.Equal(new[] { "skipped" }, Rewarded(false));
         Assert.Equal(new[] { "failed" }, Rewarded(false));
         Assert.False(AdsManager.IsRewardedReady());
         Assert.Empty(Rewarded(true));
@@ -83,6 +86,7 @@ public class AdsTests
         Advertisement.TestReady = true;
         Advertisement.TestResult = ShowResult.Skipped;
         Assert.Equal(new[] { "skipped" }, Rewarded(true));
+        Assert.Equal(new[] { "skipped" }, Rewarded(false));
         Advertisement.TestResult = ShowResult.Failed;
         Assert.Equal(new[] { "failed" }, Rewarded(true));
         AdRequest.TestLoadFails = false;

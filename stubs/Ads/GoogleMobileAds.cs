@@ -2,7 +2,8 @@
 // once and raises the loaded event to the handlers subscribed by then; a shown ad prints one line
 // and raises its opening and closed events, a rewarded video its reward before it closes. A test
 // may make loads fail (AdRequest.TestLoadFails) or a rewarded video close unrewarded
-// (RewardBasedVideoAd.TestRewarded); nothing else sets them.
+// (RewardBasedVideoAd.TestRewarded), or tap a banner (BannerView.TestTap), which leaves the
+// application and closes the banner; nothing else sets or calls them.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -60,6 +61,7 @@ namespace GoogleMobileAds.Api
         public void Show() { if (loaded) Console.WriteLine("[AdMob] banner shown"); }
         public void Hide() { if (loaded) Console.WriteLine("[AdMob] banner hidden"); }
         public void Destroy() { loaded = false; }
+        public void TestTap() { OnAdLeavingApplication?.Invoke(this, EventArgs.Empty); OnAdClosed?.Invoke(this, EventArgs.Empty); }
     }
 
     public class InterstitialAd
@@ -72,6 +74,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) { loaded = AdRequest.Answer(this, OnAdLoaded, OnAdFailedToLoad); }
         public bool IsLoaded() { return loaded; }
+        public void Destroy() { loaded = false; }
 
         public void Show()
         {
@@ -116,5 +119,6 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) { AdRequest.Answer(this, OnAdLoaded, null); }
         public void Show() { Console.WriteLine("[AdMob] native ad shown"); }
         public void Hide() { Console.WriteLine("[AdMob] native ad hidden"); }
+        public void Destroy() { }
     }
 }
