@@ -27,7 +27,7 @@ public class AdsManager
     static string ADMOB_ID_INTERSTITIAL = "YOUR_ADMOB_INTERSTITIAL_ID";
     static string ADMOB_ID_REWARDED = " ";
 
-    static AdPosition BannerPossition = AdPosition.Top;
+    static AdPosition BannerPosition = AdPosition.Top;
 
 
     public static bool showLogMsgs = false;                     // Show console logs - debug
@@ -205,7 +205,7 @@ public class AdsManager
     private static void RequestAdmobBanner()
     {
         if (AdmobBannerView != null) { AdmobBannerView.Destroy(); }
-        AdmobBannerView = new BannerView(ADMOB_ID_BANNER, AdSize.Banner, BannerPossition);
+        AdmobBannerView = new BannerView(ADMOB_ID_BANNER, AdSize.Banner, BannerPosition);
         AdmobBannerView.OnAdLoaded += HandleAdmobBannerLoaded;
         AdmobBannerView.OnAdFailedToLoad += HandleAdmobBannerLoadFailed;
         AdmobBannerView.OnAdOpening += HandleAdmobBannerOpened;
@@ -221,7 +221,7 @@ public class AdsManager
         AdmobInterstitial.OnAdFailedToLoad += HandleAdmobInterstitialFailedToLoad;
         AdmobInterstitial.OnAdOpening += HandleAdmobInterstitialOpened;
         AdmobInterstitial.OnAdClosed += HandleAdmobInterstitialClosed;
-        AdmobInterstitial.OnAdLeavingApplication += HandleIAdmobnterstitialLeftApplication;
+        AdmobInterstitial.OnAdLeavingApplication += HandleAdmobInterstitialLeftApplication;
         AdmobInterstitial.LoadAd(CreateAdRequest());
     }
 
@@ -418,7 +418,7 @@ public class AdsManager
         RequestAdmobInterstitial();
     }
 
-    private static void HandleIAdmobnterstitialLeftApplication(object sender, EventArgs args)
+    private static void HandleAdmobInterstitialLeftApplication(object sender, EventArgs args)
     {
         if (showLogMsgs)
         {

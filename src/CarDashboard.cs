@@ -6,9 +6,9 @@ public class CarDashboard : MonoBehaviour {
 	public Transform rpmNeedle;
 	public Transform fuelNeedle;
 
-	public float speedNeedleCaliberation;
-	public float rpmNeedleCaliberation;
-	public float fuelNeedleCaliberation;
+	public float speedNeedleCalibration;
+	public float rpmNeedleCalibration;
+	public float fuelNeedleCalibration;
 
 	public CarScript carScript;
 	
@@ -16,9 +16,9 @@ public class CarDashboard : MonoBehaviour {
 	/// The needle angles set in the scene become the zero points for each gauge.
 	/// </summary>
 	void Start () {
-		speedNeedleCaliberation = speedNeedle.transform.localEulerAngles.z;
-		rpmNeedleCaliberation = rpmNeedle.transform.localEulerAngles.z;
-		fuelNeedleCaliberation = fuelNeedle.transform.localEulerAngles.z;
+		speedNeedleCalibration = speedNeedle.transform.localEulerAngles.z;
+		rpmNeedleCalibration = rpmNeedle.transform.localEulerAngles.z;
+		fuelNeedleCalibration = fuelNeedle.transform.localEulerAngles.z;
 	}
 	
 	void FixedUpdate () {
@@ -32,11 +32,11 @@ public class CarDashboard : MonoBehaviour {
 		
 		// Each unit of engineRPM turns the needle 200 degrees clockwise; easing by fixedDeltaTime
 		// makes it trail the target.
-		rpmNeedle.localEulerAngles = new Vector3(0,0,Mathf.LerpAngle(rpmNeedle.localEulerAngles.z, rpmNeedleCaliberation + carScript.engineRPM * -200, Time.fixedDeltaTime));
+		rpmNeedle.localEulerAngles = new Vector3(0,0,Mathf.LerpAngle(rpmNeedle.localEulerAngles.z, rpmNeedleCalibration + carScript.engineRPM * -200, Time.fixedDeltaTime));
 		// A velocity of 18 gives the full 270-degree clockwise sweep, and 9 gives 135.
-		speedNeedle.localEulerAngles = new Vector3(0,0,Mathf.LerpAngle(speedNeedle.localEulerAngles.z, speedNeedleCaliberation + (carScript.velocity / 18) * -270, Time.fixedDeltaTime/2));
+		speedNeedle.localEulerAngles = new Vector3(0,0,Mathf.LerpAngle(speedNeedle.localEulerAngles.z, speedNeedleCalibration + (carScript.velocity / 18) * -270, Time.fixedDeltaTime/2));
 		// At 100 fuel the needle rests at its zero point; at 0 it sits 170 degrees
 		// counterclockwise.
-		fuelNeedle.localEulerAngles = new Vector3(0,0,Mathf.LerpAngle(fuelNeedle.localEulerAngles.z, fuelNeedleCaliberation + (1 - (carScript.fuel/100)) * 170, Time.fixedDeltaTime/2));
+		fuelNeedle.localEulerAngles = new Vector3(0,0,Mathf.LerpAngle(fuelNeedle.localEulerAngles.z, fuelNeedleCalibration + (1 - (carScript.fuel/100)) * 170, Time.fixedDeltaTime/2));
 	}
 }

@@ -77,7 +77,7 @@ public class CarScript : MonoBehaviour {
 		engineAudio.Play ();
 	}
 
-	public void Deccelerate () {
+	public void Reverse () {
 		reverse = true;
 		engineAudio.Play ();
 	}

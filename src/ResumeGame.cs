@@ -78,7 +78,7 @@ public class ResumeGame : MonoBehaviour {
                 // The countdown stops while the video plays, so the timeout cannot close the
                 // dialog before the ad finishes.
                 isActive = false;
-                AdsManager.ShowAdUnityRewardedVideo(HandelSuccess, HandelFailed, HandelSkiped);
+                AdsManager.ShowAdUnityRewardedVideo(HandleSuccess, HandleFailed, HandleSkipped);
                 break;
             case "CLOSE":
                 if(dialog== DialogType.CRASH)
@@ -95,7 +95,7 @@ public class ResumeGame : MonoBehaviour {
     /// Only a completed video resumes the run, with a respawn after a crash or a refuel when out of
     /// fuel.
     /// </summary>
-    void HandelSuccess()
+    void HandleSuccess()
     {
         if (dialog == DialogType.CRASH)
             GameManager.Instance.ReSpawn();
@@ -107,7 +107,7 @@ public class ResumeGame : MonoBehaviour {
     /// <summary>
     /// A failed or skipped video ends the run the same way as the timeout or Close.
     /// </summary>
-    void HandelFailed()
+    void HandleFailed()
     {
         if (dialog == DialogType.CRASH)
             crashUI.SetActive(true);
@@ -116,7 +116,7 @@ public class ResumeGame : MonoBehaviour {
         gameObject.SetActive(false);
     }
 
-    void HandelSkiped()
+    void HandleSkipped()
     {
         if (dialog == DialogType.CRASH)
             crashUI.SetActive(true);

@@ -12,15 +12,15 @@ public class TotoCollision : MonoBehaviour {
         foreach (ContactPoint2D  contact in coll.contacts)
         {
             {
-                CarScript tempCarScript = FindObjectOfType<CarScript>();
-                HingeJoint2D destroyJoint = tempCarScript.gameObject.GetComponent<HingeJoint2D>();
+                CarScript carScript = FindObjectOfType<CarScript>();
+                HingeJoint2D destroyJoint = carScript.gameObject.GetComponent<HingeJoint2D>();
                 if (destroyJoint != null)
                 {
                     // Removing the joints detaches the body and wheels, which produces the crash
                     // effect.
                     Destroy(destroyJoint);
-                    Destroy(tempCarScript.frontWheelJoint);
-                    Destroy(tempCarScript.backWheelJoint);
+                    Destroy(carScript.frontWheelJoint);
+                    Destroy(carScript.backWheelJoint);
                     FindObjectOfType<GameManager>().playGUI.SetActive(false);
                     fcam.SetActive(true);
                     if (FindObjectOfType<SmoothCamera>())
@@ -32,12 +32,12 @@ public class TotoCollision : MonoBehaviour {
                     // over does not slow time.
                     if (GameManager.Instance.isPlaying)
                     {
-                        tempCarScript.isDestroying = true;
+                        carScript.isDestroying = true;
                         Time.timeScale = 0.1f;
                         Camera.main.gameObject.transform.GetComponent<Bloom>().enabled = true;
                     }
                     GameManager.Instance.isPlaying = false;
-                    tempCarScript.isTurbo = false;
+                    carScript.isTurbo = false;
 
                 }
                 break;                

@@ -10,18 +10,18 @@ public class FuelOver : MonoBehaviour {
 	}
 
 	void OnEnable () {
-		txtCoins.text = GameManager.Instance.totlaCoins.ToString ();
-		txtDistance.text = GameManager.Instance.totlaDistance.ToString ("##.0") + "m";
+		txtCoins.text = GameManager.Instance.totalCoins.ToString ();
+		txtDistance.text = GameManager.Instance.totalDistance.ToString ("##.0") + "m";
 		// The best distance is only overwritten when this run beats it, so a shorter run never
 		// lowers the record.
-		if (PlayerPrefs.GetFloat ("MAX_DISTANCE", 0f) < GameManager.Instance.totlaDistance) {
-			PlayerPrefs.SetFloat ("MAX_DISTANCE", GameManager.Instance.totlaDistance);
+		if (PlayerPrefs.GetFloat ("MAX_DISTANCE", 0f) < GameManager.Instance.totalDistance) {
+			PlayerPrefs.SetFloat ("MAX_DISTANCE", GameManager.Instance.totalDistance);
 			PlayerPrefs.Save ();
 		}
 		// Only the run's coins that no game-over panel has banked yet are added to the saved total,
 		// so a run continued through a video and ended again banks each coin once.
-		PlayerPrefs.SetInt ("coins", PlayerPrefs.GetInt ("coins", 0)+ GameManager.Instance.totlaCoins - GameManager.Instance.bankedCoins);
-		GameManager.Instance.bankedCoins = GameManager.Instance.totlaCoins;
+		PlayerPrefs.SetInt ("coins", PlayerPrefs.GetInt ("coins", 0)+ GameManager.Instance.totalCoins - GameManager.Instance.bankedCoins);
+		GameManager.Instance.bankedCoins = GameManager.Instance.totalCoins;
 		PlayerPrefs.Save ();
 		// Time stops here and is set back to 1 only by ReSpawn, Restart or MainMenu.
 		Time.timeScale = 0;
@@ -33,22 +33,22 @@ public class FuelOver : MonoBehaviour {
 	}
 
 	public void WatchVideo() {
-		AdsManager.ShowAdUnityRewardedVideo (HandelSuccess, HandelFailed, HandelSkiped);
+		AdsManager.ShowAdUnityRewardedVideo (HandleSuccess, HandleFailed, HandleSkipped);
 	}
 
 	/// <summary>
 	/// ReSpawn restores the time scale and play state before the panel hides itself.
 	/// </summary>
-	private void HandelSuccess() {
+	private void HandleSuccess() {
 		GameManager.Instance.ReSpawn ();
 		gameObject.SetActive (false);
 	}
 
-	private void HandelFailed() {
+	private void HandleFailed() {
 
 	}
 
-	private void HandelSkiped() {
+	private void HandleSkipped() {
 
 	}
 }

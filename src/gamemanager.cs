@@ -23,10 +23,10 @@ public class GameManager : MonoBehaviour {
 	public GameObject totoDown;
 	public GameObject LoadingScreen;
 
-	public int totlaCoins;
-	// The part of totlaCoins that a game-over panel has already added to the saved coins.
+	public int totalCoins;
+	// The part of totalCoins that a game-over panel has already added to the saved coins.
 	public int bankedCoins;
-	public float totlaDistance;
+	public float totalDistance;
 
 	private Text label_coins;
 	private Text label_distance;
@@ -47,9 +47,9 @@ public class GameManager : MonoBehaviour {
 		// it, including after a respawn.
 		PlayerCar = FindObjectOfType<CarScript> ().gameObject;
 		startPos = PlayerCar.transform.position;
-		totlaDistance = 0;
+		totalDistance = 0;
 		isPlaying = true;
-		totlaCoins = 0;
+		totalCoins = 0;
 		AdsManager.HideAdmobBanner ();
 	}
 
@@ -65,7 +65,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void ReversePressed() {
-		FindObjectOfType<CarScript> ().Deccelerate ();
+		FindObjectOfType<CarScript> ().Reverse ();
 	}
 
 	public void AcceleratorReleased() {
@@ -132,12 +132,12 @@ public class GameManager : MonoBehaviour {
 			if (label_coins == null) {
 				label_coins = GameObject.FindGameObjectWithTag("label_coins").GetComponent<Text> ();
 			}
-			label_coins.text = totlaCoins.ToString ();
+			label_coins.text = totalCoins.ToString ();
 
 			if (label_distance == null) {
 				label_distance = GameObject.FindGameObjectWithTag("label_distance").GetComponent<Text> ();
 			}
-			label_distance.text = totlaDistance.ToString () + "m";
+			label_distance.text = totalDistance.ToString () + "m";
 		}
 	}
 
@@ -154,12 +154,12 @@ public class GameManager : MonoBehaviour {
 	IEnumerator AddCoins()  {
 		// The coin counts at once, so a fuel-out panel that stops time right after still banks it;
 		// the label shows it once the coin has flown to the counter (scaled time).
-		totlaCoins ++ ;
+		totalCoins ++ ;
 		yield return new WaitForSeconds (1f);
 		if (label_coins == null) {
 			label_coins = GameObject.FindGameObjectWithTag ("label_coins").GetComponent<Text> ();
 		}
-		label_coins.text = totlaCoins.ToString ();
+		label_coins.text = totalCoins.ToString ();
 	}
 
 	public void Finish() {
@@ -229,8 +229,8 @@ public class GameManager : MonoBehaviour {
 		}
 
 		// Distance is straight-line, so moving back toward the start lowers it.
-		totlaDistance = Vector3.Distance (startPos, PlayerCar.transform.position);
-		label_distance.text = totlaDistance.ToString ("##.0") + "m";
+		totalDistance = Vector3.Distance (startPos, PlayerCar.transform.position);
+		label_distance.text = totalDistance.ToString ("##.0") + "m";
 
 
 		// The per-second timer resets once a full second has passed, but nothing runs on that

@@ -175,7 +175,7 @@ public class GameTests
         Play.Do("wait 125", "touch Car Coin1", "click GameManager AcceleratorPressed", "wait 2");
         Play.FuelOut();
         string output = Play.Do("click SaveMeGUI OnClick CLOSE");
-        float distance = GameManager.Instance.totlaDistance;
+        float distance = GameManager.Instance.totalDistance;
         Assert.Equal("1", Play.Text("FuelOverPanelCoins"));
         Assert.Equal(distance.ToString("##.0") + "m", Play.Text("FuelOverPanelDistance"));
         Assert.Equal(1, PlayerPrefs.GetInt("coins"));
