@@ -324,7 +324,7 @@ public class AdsManager
     {
         if (nativeExpressAd != null) { nativeExpressAd.Destroy(); }
         // The view is hidden right after its load starts and appears only through ShowNativeAd.
-        nativeExpressAd = new NativeExpressAdView(ADMOB_ID_NATIVE, new AdSize(320, 50), AdPosition.Top);
+        nativeExpressAd = new NativeExpressAdView(ADMOB_ID_NATIVE, AdSize.Banner, AdPosition.Top);
         nativeExpressAd.LoadAd(new AdRequest.Builder().Build());
         nativeExpressAd.OnAdLoaded += NativeHandleOnAdLoaded;
         nativeExpressAd.Hide();
@@ -431,8 +431,6 @@ public class AdsManager
 
     private static void Handle_AdmobRewardedVideo_Rewarded(object sender, GoogleMobileAds.Api.Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
         // Only marks the reward; the caller's callback runs on close, so the reward is reported
         // after the ad is dismissed.
         AdmobRewarded = true;

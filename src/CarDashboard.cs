@@ -16,9 +16,9 @@ public class CarDashboard : MonoBehaviour {
 	/// The needle angles set in the scene become the zero points for each gauge.
 	/// </summary>
 	void Start () {
-		speedNeedleCalibration = speedNeedle.transform.localEulerAngles.z;
-		rpmNeedleCalibration = rpmNeedle.transform.localEulerAngles.z;
-		fuelNeedleCalibration = fuelNeedle.transform.localEulerAngles.z;
+		speedNeedleCalibration = speedNeedle.localEulerAngles.z;
+		rpmNeedleCalibration = rpmNeedle.localEulerAngles.z;
+		fuelNeedleCalibration = fuelNeedle.localEulerAngles.z;
 	}
 	
 	void FixedUpdate () {

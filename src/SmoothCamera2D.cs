@@ -44,7 +44,7 @@ public class SmoothCamera2D : MonoBehaviour
                 transform.position = Vector3.SmoothDamp(transform.position, point, ref velocity, dampTime);
                 // The turbo sets blur to 0.6 at once, and afterwards the blur eases toward 0 at a
                 // rate of 4 per second.
-                if (car.GetComponent<CarScript>().isTurbo)
+                if (car.isTurbo)
                 {
                     GetComponent<MotionBlur>().enabled = true;
                     GetComponent<MotionBlur>().blurAmount = .6f;

@@ -198,7 +198,7 @@ public class GameManager : MonoBehaviour {
 		// Destroy takes effect at the end of the frame, so the old car still exists when the new
 		// one is created.
 		Destroy (PlayerCar);
-		PlayerCar = (GameObject) Instantiate (carPrefab, pos, Quaternion.Euler (new Vector3(0, 0, 0)));
+		PlayerCar = Instantiate (carPrefab, pos, Quaternion.identity);
 		PlayerCar.GetComponent<CarScript> ().Refuel ();
 		// Update reads this field for distance, so it must point at the new car.
 		this.PlayerCar = PlayerCar;
@@ -212,7 +212,7 @@ public class GameManager : MonoBehaviour {
 		Vector3 pos = PlayerCar.transform.position;
 		pos.y += 5f;
 		Destroy (PlayerCar);
-		PlayerCar = (GameObject) Instantiate (carPrefab, pos, Quaternion.Euler (new Vector3(0, 0, 0)));
+		PlayerCar = Instantiate (carPrefab, pos, Quaternion.identity);
 		this.PlayerCar = PlayerCar;
 		Instance.isPlaying = true;
 	}

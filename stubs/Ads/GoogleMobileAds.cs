@@ -41,11 +41,7 @@ namespace GoogleMobileAds.Api
         public string Message;
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type;
-        public double Amount;
-    }
+    public class Reward : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 
@@ -105,7 +101,7 @@ namespace GoogleMobileAds.Api
             Console.WriteLine("[AdMob] rewarded video shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            if (TestRewarded) OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            if (TestRewarded) OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

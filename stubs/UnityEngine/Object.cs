@@ -23,9 +23,9 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { EngineHost.Destroy(obj); }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return EngineHost.Instantiate((GameObject)original, position, rotation);
+            return EngineHost.Instantiate(original as GameObject, position, rotation) as T;
         }
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
