@@ -23,9 +23,9 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { EngineHost.Destroy(obj); }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            return EngineHost.Instantiate(original as GameObject, position, rotation) as T;
+            return EngineHost.Instantiate(original, position, rotation);
         }
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
